@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class DialogWindowFactory : MonoBehaviour
+{
+    [SerializeField]
+    private DialogWindow _prefab;
+
+    [SerializeField]
+    private Transform _container;
+
+
+    public static DialogWindowFactory Instance { get; private set; }
+
+    private DialogWindow _window;
+
+    /// <summary>
+    /// A second factory destroys the existing Instance component but keeps the old reference.
+    /// </summary>
+    private void Awake()
+    {
+        if(Instance != null)
+        {
+            Destroy(Instance);
+            return;
+        }
+
+        Instance = this;
+
+    }
+
+    /// <summary>
+    /// At most one window exists at a time, and the previous one is closed with its handlers fired.
+    /// </summary>
+    public DialogWindow CreateDialogWindow()
+    {
+        if(_window != null)
+        {
+            _window.Close();
+        }
+
+        _window = Instantiate(_prefab, _container);
+        return _window;
+    }
+}
