@@ -22,6 +22,7 @@ public class TitleScreen : MonoBehaviour
     /// </summary>
     public void PlayStartAnimation()
     {
+        _animator.Play(_introAnimationName);
         StartCoroutine(StartGameDelay());
 
         foreach (var obj in _objects)
