@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -31,8 +30,7 @@ public static class Host
         Engine.RegisterScene("title", Scenes.Title);
         Engine.RegisterScene("main", Scenes.Level);
         Time.timeScale = 1;
-        SceneManager.LoadScene(scene);
-        Engine.Frame();
+        Engine.Play(scene);
     }
 
     /// <summary>

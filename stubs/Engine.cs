@@ -92,6 +92,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Starts play at once, as pressing Play does: destroys every object and builds the named scene.
+        /// </summary>
+        public static void Play(string scene)
+        {
+            _sceneToLoad = null;
+            _toDestroy.Clear();
+            _coroutines.Clear();
+            foreach (var root in _objects.Where(o => o.transform.parent is null).ToArray())
+            {
+                DestroyNow(root);
+            }
+
+            _scenes[scene]();
+        }
+
         internal static void LoadScene(string name)
         {
             if (!_scenes.ContainsKey(name))
@@ -324,15 +340,7 @@ namespace UnityEngine
 
             if (_sceneToLoad != null)
             {
-                var scene = _sceneToLoad;
-                _sceneToLoad = null;
-                foreach (var root in _objects.Where(o => o.transform.parent is null).ToArray())
-                {
-                    DestroyNow(root);
-                }
-
-                _coroutines.Clear();
-                _scenes[scene]();
+                Play(_sceneToLoad);
             }
         }
 
