@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Return = 13,
         Escape = 27,
         Space = 32,

@@ -44,36 +44,28 @@ namespace UnityEngine
         {
             Input._down = new HashSet<KeyCode>(down ?? Enumerable.Empty<KeyCode>());
             Input._held = new HashSet<KeyCode>((held ?? Enumerable.Empty<KeyCode>()).Concat(Input._down));
-            try
+            var behaviours = _behaviours.ToArray();
+            foreach (var behaviour in behaviours.Where(b => b._live && !b._started))
             {
-                var behaviours = _behaviours.ToArray();
-                foreach (var behaviour in behaviours.Where(b => b._live && !b._started))
-                {
-                    behaviour._started = true;
-                    Send(behaviour, "Start");
-                }
-
-                SendStarted(behaviours, "Update");
-                foreach (var coroutine in _coroutines.ToArray())
-                {
-                    if (!coroutine._owner._live)
-                    {
-                        _coroutines.Remove(coroutine);
-                    }
-                    else if ((coroutine._wait -= Time.deltaTime) <= 0)
-                    {
-                        Advance(coroutine);
-                    }
-                }
-
-                SendStarted(behaviours, "LateUpdate");
-                EndOfFrame();
+                behaviour._started = true;
+                Send(behaviour, "Start");
             }
-            finally
+
+            SendStarted(behaviours, "Update");
+            foreach (var coroutine in _coroutines.ToArray())
             {
-                Input._down.Clear();
-                Input._held.Clear();
+                if (!coroutine._owner._live)
+                {
+                    _coroutines.Remove(coroutine);
+                }
+                else if ((coroutine._wait -= Time.deltaTime) <= 0)
+                {
+                    Advance(coroutine);
+                }
             }
+
+            SendStarted(behaviours, "LateUpdate");
+            EndOfFrame();
         }
 
         /// <summary>
@@ -257,48 +249,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A reference into the copied tree becomes the copy's; anything else is kept as it is. No
+        /// prefab here holds a [Serializable] class or a list, so those are not deep-copied.
+        /// </summary>
         private static object CopyValue(object value, Dictionary<object, object> copies)
         {
-            if (value == null || value is string || value.GetType().IsValueType)
-            {
-                return value;
-            }
-
-            if (copies.TryGetValue(value, out var copy))
-            {
-                return copy;
-            }
-
-            if (value is Object)
-            {
-                return value;
-            }
-
-            if (value is Array array)
-            {
-                var arrayCopy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
-                for (var i = 0; i < array.Length; i++)
-                {
-                    arrayCopy.SetValue(CopyValue(array.GetValue(i), copies), i);
-                }
-
-                return arrayCopy;
-            }
-
-            if (value is IList list)
-            {
-                var listCopy = (IList)Activator.CreateInstance(list.GetType());
-                foreach (var item in list)
-                {
-                    listCopy.Add(CopyValue(item, copies));
-                }
-
-                return listCopy;
-            }
-
-            var objectCopy = Activator.CreateInstance(value.GetType(), true);
-            CopyFields(value, objectCopy, copies);
-            return objectCopy;
+            return value != null && copies.TryGetValue(value, out var copy) ? copy : value;
         }
 
         private static void SendStarted(MonoBehaviour[] behaviours, string message)

@@ -27,8 +27,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public override string ToString() => name;
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);

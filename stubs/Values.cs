@@ -20,10 +20,6 @@ namespace UnityEngine
             t = Mathf.Clamp(t, 0, 1);
             return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
-
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-
-        public override string ToString() => ((Vector3)this).ToString();
     }
 
     public struct Vector3

@@ -204,7 +204,7 @@ public class JobTests : GameTest
         Play("E");
         Assert.Equal(new[] { "Garden" }, Object.FindObjectsOfType<RoomInstance>().Select(r => r.name));
         Assert.Equal(84f, Greg.transform.position.x);
-        Assert.False(Object.FindObjectsOfType<LockedDoor>().Single().IsLocked);
+        Assert.False(Find<LockedDoor>("HallDoor").IsLocked);
     }
 
     [Fact]
@@ -213,6 +213,7 @@ public class JobTests : GameTest
         StartLevel();
         EnterKitchen();
         Assert.Equal((PlayerState.Scared, 41f), (Greg.State, Greg.transform.position.x));
+        Assert.True(Greg.GetComponent<Animator>().GetBool("IsScared"));
         Assert.Equal("Greg is scared of the blood", Text("Info"));
         Assert.Equal(PlayerState.Controlled, Ruben.State);
 
