@@ -240,7 +240,7 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(Declared))
                 {
-                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !field.IsNotSerialized
+                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly
                         && !typeof(Delegate).IsAssignableFrom(field.FieldType))
                     {
                         field.SetValue(target, CopyValue(field.GetValue(source), copies));
