@@ -200,7 +200,7 @@ namespace UnityEngine
 
             foreach (var pair in copies.Where(p => p.Key is Component).ToArray())
             {
-                CopyFields(pair.Key, pair.Value, copies);
+                CopyFields((Component)pair.Key, (Component)pair.Value, copies);
             }
 
             Reparent(copy.transform, parent);
@@ -234,9 +234,9 @@ namespace UnityEngine
         /// Copies the fields Unity serializes: public or [SerializeField], neither static nor
         /// readonly, and no delegates. The engine's own state is kept in such fields too.
         /// </summary>
-        private static void CopyFields(object source, object target, Dictionary<object, object> copies)
+        private static void CopyFields(Component source, Component target, Dictionary<object, object> copies)
         {
-            for (var type = source.GetType(); type != typeof(Component) && type != typeof(object); type = type.BaseType)
+            for (var type = source.GetType(); type != typeof(Component); type = type.BaseType)
             {
                 foreach (var field in type.GetFields(Declared))
                 {
