@@ -92,7 +92,7 @@ public class CameraMovement : MonoBehaviour
         }
 
         var playerPos = _game.ControlledCharacter.transform.position;
-        _targetPos = playerPos;
+        _targetPos.x = playerPos.x;
 
         var roomSize = _game.Room._cameraBox;
         var leftEdge = _targetPos.x - _camera.orthographicSize * _camera.aspect;

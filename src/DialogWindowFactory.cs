@@ -14,13 +14,13 @@ public class DialogWindowFactory : MonoBehaviour
     private DialogWindow _window;
 
     /// <summary>
-    /// A second factory destroys the existing Instance component but keeps the old reference.
+    /// A second factory destroys itself, and the registered one stays.
     /// </summary>
     private void Awake()
     {
         if(Instance != null)
         {
-            Destroy(Instance);
+            Destroy(this);
             return;
         }
 

@@ -16,13 +16,13 @@ public class InteractionMarkerFactory : MonoBehaviour
     private InteractionMarker _marker;
 
     /// <summary>
-    /// A second factory destroys the existing Instance component and stays unregistered.
+    /// A second factory destroys itself, and the registered one stays.
     /// </summary>
     private void Awake()
     {
         if (Instance != null)
         {
-            Destroy(Instance);
+            Destroy(this);
             return;
         }
 

@@ -60,6 +60,10 @@ public class JobTests : GameTest
         Play("E", "E");
         Assert.Empty(Object.FindObjectsOfType<DialogWindow>());
         Assert.Equal(PlayerState.Controlled, Greg.State);
+
+        new GameObject("SecondFactory").AddComponent<DialogWindowFactory>();
+        Play("1");
+        Assert.False(DialogWindowFactory.Instance == null);
     }
 
     [Fact]
@@ -123,6 +127,10 @@ public class JobTests : GameTest
         Play("LeftArrow 8", "5");
         Assert.False(Shown("MarkerRoot"));
         Assert.Equal(0f, Highlight("Dad"));
+
+        new GameObject("SecondFactory").AddComponent<InteractionMarkerFactory>();
+        Play("1");
+        Assert.False(InteractionMarkerFactory.Instance == null);
     }
 
     [Fact]
