@@ -161,7 +161,7 @@ public class Game : MonoBehaviour
         if (_controlledCharacter != null)
         {
             _controlledCharacter.transform.position = controlledPos.position;
-            (_controlledCharacter == _greg ? _ruben : _greg).transform.position = followingPos.position; ;
+            (_controlledCharacter == _greg ? _ruben : _greg).transform.position = followingPos.position;
 
             HandleRoomCharacterDetails();
         }

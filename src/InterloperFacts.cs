@@ -16,7 +16,7 @@ public static class InterloperFacts
     /// </summary>
     public static string GetSpeakerName(LineSpeaker speaker)
     {
-        var res = speaker switch
+        return speaker switch
         {
             LineSpeaker.None => string.Empty,
             LineSpeaker.Greg => "Greg",
@@ -30,6 +30,5 @@ public static class InterloperFacts
             LineSpeaker.Aunt => "Aunt",
             _ => throw new Exception($"Unknown speaker {speaker}")
         };
-        return res;
     }
 }
