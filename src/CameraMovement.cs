@@ -53,7 +53,7 @@ public class CameraMovement : MonoBehaviour
         }
 
         // _boundaries holds the room's left limit in x and its right limit in y.
-        var roomSize = _game.Room._cameraBox;
+        var cameraBox = _game.Room._cameraBox;
 
         // orthographicSize * aspect is half the visible width. For example, 5 * 1.6 gives 8 units
         // on each side.
@@ -62,13 +62,13 @@ public class CameraMovement : MonoBehaviour
 
         // If the room is narrower than the view, only the left clamp applies, because this is an
         // else-if.
-        if (leftEdge < roomSize._boundaries.x)
+        if (leftEdge < cameraBox._boundaries.x)
         {
-            _targetPos.x = roomSize._boundaries.x + _camera.orthographicSize * _camera.aspect;
+            _targetPos.x = cameraBox._boundaries.x + _camera.orthographicSize * _camera.aspect;
         }
-        else if (rightEdge > roomSize._boundaries.y)
+        else if (rightEdge > cameraBox._boundaries.y)
         {
-            _targetPos.x = roomSize._boundaries.y - _camera.orthographicSize * _camera.aspect;
+            _targetPos.x = cameraBox._boundaries.y - _camera.orthographicSize * _camera.aspect;
         }
 
         // The factor is a share of the remaining distance per frame, about 5/60 ≈ 0.083 at 60 fps.
@@ -94,16 +94,16 @@ public class CameraMovement : MonoBehaviour
         var playerPos = _game.ControlledCharacter.transform.position;
         _targetPos.x = playerPos.x;
 
-        var roomSize = _game.Room._cameraBox;
+        var cameraBox = _game.Room._cameraBox;
         var leftEdge = _targetPos.x - _camera.orthographicSize * _camera.aspect;
         var rightEdge = _targetPos.x + _camera.orthographicSize * _camera.aspect;
-        if (leftEdge < roomSize._boundaries.x)
+        if (leftEdge < cameraBox._boundaries.x)
         {
-            _targetPos.x = roomSize._boundaries.x + _camera.orthographicSize * _camera.aspect;
+            _targetPos.x = cameraBox._boundaries.x + _camera.orthographicSize * _camera.aspect;
         }
-        else if (rightEdge > roomSize._boundaries.y)
+        else if (rightEdge > cameraBox._boundaries.y)
         {
-            _targetPos.x = roomSize._boundaries.y - _camera.orthographicSize * _camera.aspect;
+            _targetPos.x = cameraBox._boundaries.y - _camera.orthographicSize * _camera.aspect;
         }
 
         // _targetPos is a Vector2, so the camera's z becomes 0 here too.
